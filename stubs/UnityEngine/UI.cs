@@ -1,0 +1,16 @@
+// Stand-in for Unity's UI Text and Image, written for this project (not the maker's code); they only keep state.
+namespace UnityEngine.UI
+{
+    public class Text : Behaviour
+    {
+        public string text = "";
+        public int fontSize = 14;
+        public Color color = new Color(0f, 0f, 0f, 1f);
+    }
+
+    public class Image : Behaviour
+    {
+        public Sprite sprite;
+        public Color color = new Color(1f, 1f, 1f, 1f);
+    }
+}
