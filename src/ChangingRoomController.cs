@@ -33,7 +33,7 @@ public class ChangingRoomController : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-
+        CheckDoor();
     }
 
     void SpawnNPCs()

@@ -90,7 +90,7 @@ public class HouseKeeping : MonoBehaviour
             // seconds roll over into a minute.
             if (miliseconds >= 100)
             {
-                if (seconds >= 60)
+                if (seconds >= 59)
                 {
                     minutes++;
                     seconds = 0;

@@ -128,6 +128,20 @@ public class Inventory : MonoBehaviour
         }
     }
 
+    void OnTriggerEnter(Collider coll)
+    {
+        if (coll.tag == "Pants")
+        {
+            // The collider goes off so the pants are taken once and block no line of sight.
+            coll.enabled = false;
+            coll.transform.parent = hands;
+            coll.transform.localPosition = Vector3.zero;
+            myPants.Add(coll.transform);
+            currentPants = coll.transform;
+            hasPants = true;
+        }
+    }
+
     IEnumerator Buffer()
     {
         yield return new WaitForSeconds(buffer);
@@ -161,6 +175,12 @@ public class Inventory : MonoBehaviour
             {
                 pantObj.GetComponentInChildren<MeshRenderer>().enabled = false;
                 myPantsNames.Add(pantObj.name);
+            }
+            KeepPlayerColors.winningPantsColor = currentPants.GetComponentInChildren<MeshRenderer>().material.color;
+            foreach (MeshRenderer wornPants in wearingPants)
+            {
+                wornPants.enabled = true;
+                wornPants.material.color = KeepPlayerColors.winningPantsColor;
             }
 
             hasPants = false;

@@ -31,10 +31,10 @@ public class LockedDoorController : MonoBehaviour {
     {
         if (coll.gameObject.tag == "Player")
         {
-            // A new bump resets the timer, but it also starts a second ShowLock running beside any
-            // that is already going.
+            // A new bump resets the timer and restarts the running ShowLock.
             timer = 0;
             timing = true;
+            StopCoroutine("ShowLock");
             StartCoroutine("ShowLock");
         }
     }
