@@ -243,4 +243,11 @@ public class NPCSpotPlayer : MonoBehaviour {
 			StartCoroutine("CheckIfPlayerInRange");
 		}
 	}
+
+	void OnDisable () {
+		// NPCComponentController stops the coroutines off screen, so a pending forget goes on on the meter.
+		if(embarrassingPlayer && !playerInSights){
+			meter.StartCoroutine(ForgetAboutPlayer());
+		}
+	}
 }
