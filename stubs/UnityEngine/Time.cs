@@ -12,6 +12,5 @@ namespace UnityEngine
 
         public static float time => (float)t;
 
-        public static float unscaledTime => (float)ut;
     }
 }

@@ -93,7 +93,6 @@ namespace UnityEngine
 
         public int childCount => children.Count;
 
-        public Transform GetChild(int index) => children[index];
 
         // A direct child by name, or a path such as "a/b"; inactive children are found too.
         public Transform Find(string n)
