@@ -114,7 +114,7 @@ public class IntroTests
         Text mom = Speech("MuseumMom");
         Assert.Equal("You're part of the exhibit!", mom.text);
         Assert.True(mom.enabled);
-        Transform momBody = GameObject.Find("MuseumMom").transform.Find("BodyObj/RotateObj");
+        Transform momBody = GameObject.Find("MuseumMom").transform.Find("BodyObj").Find("RotateObj");
         Vector3 toBoy = GameObject.Find("MuseumBoy").transform.position - momBody.position;
         toBoy.y = 0;
         Assert.True(Vector3.Dot(momBody.forward, toBoy.normalized) > 0.95f);

@@ -42,7 +42,7 @@ namespace UnityEngine
             {
                 return Time.ut >= until;
             }
-            return !(wait is Coroutine c) || c.done;
+            return true;
         }
 
         // Runs to the next yield; a coroutine stopped meanwhile (even by itself) goes no further.
@@ -71,10 +71,6 @@ namespace UnityEngine
             else if (wait is WaitForSecondsRealtime r)
             {
                 until = Time.ut + r.seconds - 1e-6;
-            }
-            else if (wait is IEnumerator inner)
-            {
-                wait = owner.StartCoroutine(inner);
             }
         }
     }

@@ -21,7 +21,6 @@ namespace UnityEngine
         public static void Frame(float deltaTime)
         {
             frame++;
-            Time.unscaledDeltaTime = deltaTime;
             Time.deltaTime = deltaTime * Time.timeScale;
             Time.t += Time.deltaTime;
             Time.ut += deltaTime;
@@ -288,7 +287,7 @@ namespace UnityEngine
         }
 
         // Copies original's whole object, pointing references into the original at the copy's own parts.
-        internal static Object Clone(Object original, Transform parent, bool world, Vector3 position, Quaternion rotation)
+        internal static Object Clone(Object original, Vector3 position, Quaternion rotation)
         {
             GameObject src = original as GameObject ?? ((Component)original).gameObject;
             var map = new Dictionary<Object, Object>();
@@ -310,15 +309,8 @@ namespace UnityEngine
                     }
                 }
             }
-            if (!(parent is null))
-            {
-                root.transform.SetParent(parent, false);
-            }
-            if (world)
-            {
-                root.transform.position = position;
-                root.transform.rotation = rotation;
-            }
+            root.transform.position = position;
+            root.transform.rotation = rotation;
             foreach (Object o in new List<Object>(map.Values))
             {
                 if (o is MonoBehaviour b)
@@ -408,7 +400,7 @@ namespace UnityEngine
             inFrame = false;
             frame = 0;
             Time.t = Time.ut = 0;
-            Time.deltaTime = Time.unscaledDeltaTime = 0;
+            Time.deltaTime = 0;
             Time.timeScale = 1;
             Input.Reset();
             SceneManager.sceneBuilder = null;

@@ -5,7 +5,7 @@ namespace UnityEngine
 {
     public enum KeyCode
     {
-        None, Return, Escape, Space, UpArrow, DownArrow, RightArrow, LeftArrow, LeftShift, P
+        Escape, UpArrow, DownArrow, LeftShift, P
     }
 
     public static class Input

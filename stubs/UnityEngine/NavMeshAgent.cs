@@ -11,12 +11,6 @@ namespace UnityEngine.AI
         internal bool hasDestination;
         Vector3 target;
 
-        public Vector3 destination
-        {
-            get { return target; }
-            set { SetDestination(value); }
-        }
-
         public bool SetDestination(Vector3 target)
         {
             this.target = target;

@@ -64,20 +64,9 @@ namespace UnityEngine
             return found.ToArray();
         }
 
-        public static T Instantiate<T>(T original) where T : Object
+        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            Transform t = (original as GameObject ?? ((Component)(Object)original).gameObject).transform;
-            return (T)Engine.Clone(original, null, true, t.position, t.rotation);
-        }
-
-        public static T Instantiate<T>(T original, Transform parent) where T : Object
-        {
-            return (T)Engine.Clone(original, parent, false, default, default);
-        }
-
-        public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation, Transform parent = null) where T : Object
-        {
-            return (T)Engine.Clone(original, parent, true, position, rotation);
+            return (T)Engine.Clone(original, position, rotation);
         }
     }
 }

@@ -27,8 +27,6 @@ namespace UnityEngine
     public struct RaycastHit
     {
         public Collider collider;
-        public Vector3 point;
-        public float distance;
 
         public Transform transform
         {
@@ -236,8 +234,6 @@ namespace UnityEngine
                     best = t0;
                     found = true;
                     hitInfo.collider = c;
-                    hitInfo.distance = t0;
-                    hitInfo.point = origin + d * t0;
                 }
             }
             return found;

@@ -24,7 +24,9 @@ namespace UnityEngine
                     {
                         string[] p = line.Split('\t');
                         if (p.Length == 3)
+                        {
                             values[p[0]] = p[1] == "int" ? int.Parse(p[2], CultureInfo.InvariantCulture) : (object)float.Parse(p[2], CultureInfo.InvariantCulture);
+                        }
                     }
                 }
             }
@@ -62,10 +64,14 @@ namespace UnityEngine
         public static void Save()
         {
             if (path == null)
+            {
                 return;
+            }
             List<string> lines = new List<string>();
             foreach (KeyValuePair<string, object> kv in Values())
+            {
                 lines.Add(kv.Key + "\t" + (kv.Value is int ? "int" : "float") + "\t" + System.Convert.ToString(kv.Value, CultureInfo.InvariantCulture));
+            }
             File.WriteAllLines(path, lines);
         }
     }

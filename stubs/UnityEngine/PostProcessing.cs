@@ -12,7 +12,9 @@ namespace UnityEngine.Rendering.PostProcessing
         public T GetSetting<T>() where T : PostProcessEffectSettings, new()
         {
             if (!settings.TryGetValue(typeof(T), out PostProcessEffectSettings s))
+            {
                 settings[typeof(T)] = s = new T();
+            }
             return (T)s;
         }
     }

@@ -26,8 +26,6 @@ namespace UnityEngine
         public static Quaternion Euler(float x, float y, float z) =>
             AngleAxis(y, Vector3.up) * AngleAxis(x, Vector3.right) * AngleAxis(z, Vector3.forward);
 
-        public static Quaternion Euler(Vector3 e) => Euler(e.x, e.y, e.z);
-
         // Reads the angles back from where the rotation takes the axes (x is in [-90, 90] before wrapping).
         public Vector3 eulerAngles
         {

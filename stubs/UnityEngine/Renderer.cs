@@ -20,12 +20,6 @@ namespace UnityEngine
             }
             set { mat = value; }
         }
-
-        public Material[] materials
-        {
-            get { return new Material[] { material }; }
-            set { material = value[0]; }
-        }
     }
 
     public class MeshRenderer : Renderer

@@ -7,10 +7,5 @@ namespace UnityEngine
         public static float timeScale = 1;
 
         public static float deltaTime { get; internal set; }
-
-        public static float unscaledDeltaTime { get; internal set; }
-
-        public static float time => (float)t;
-
     }
 }

@@ -93,21 +93,8 @@ namespace UnityEngine
 
         public int childCount => children.Count;
 
-
-        // A direct child by name, or a path such as "a/b"; inactive children are found too.
-        public Transform Find(string n)
-        {
-            Transform t = this;
-            foreach (string part in n.Split('/'))
-            {
-                t = t.children.Find(c => c.name == part);
-                if (t is null)
-                {
-                    return null;
-                }
-            }
-            return t;
-        }
+        // A direct child by name; inactive children are found too.
+        public Transform Find(string n) => children.Find(c => c.name == n);
 
         public Transform FindChild(string n) => Find(n);
 
