@@ -82,6 +82,18 @@ public static partial class Scenes
         return p;
     }
 
+    // What a person or a car moves and sounds with: an agent, a kinematic body, a box, an audio source.
+    static NavMeshAgent Mover(GameObject go, float speed, Vector3 size)
+    {
+        NavMeshAgent nma = go.AddComponent<NavMeshAgent>();
+        nma.speed = speed;
+        nma.stoppingDistance = 0.5f;
+        go.AddComponent<Rigidbody>().isKinematic = true;
+        Box(go, size);
+        go.AddComponent<AudioSource>();
+        return nma;
+    }
+
     // A person facing yaw (0 = +z, 90 = +x): walks route (null: stands, no route, for prefabs and the
     // museum), speaks, and spots unless eyes is false.
     static GameObject Person(string name, float x, float z, float yaw, Transform[] route, bool looping, bool eyes = true)
@@ -89,12 +101,7 @@ public static partial class Scenes
         GameObject go = Obj(name, At(x, z));
         go.tag = "NPC";
         go.transform.rotation = Quaternion.Euler(0, yaw, 0);
-        NavMeshAgent nma = go.AddComponent<NavMeshAgent>();
-        nma.speed = 2.5f;
-        nma.stoppingDistance = 0.5f;
-        go.AddComponent<Rigidbody>().isKinematic = true;
-        Box(go, new Vector3(0.8f, 1, 0.8f));
-        go.AddComponent<AudioSource>();
+        NavMeshAgent nma = Mover(go, 2.5f, new Vector3(0.8f, 1, 0.8f));
         go.AddComponent<Animator>();
         NPCMovement move = go.AddComponent<NPCMovement>();
         move.myWaypoints = route ?? new Transform[0];
@@ -469,12 +476,7 @@ public static partial class Scenes
         // South: a car on a road.
         GameObject car = Obj("Car", At(-25, -30));
         car.transform.rotation = Quaternion.Euler(0, 90, 0);
-        NavMeshAgent carNav = car.AddComponent<NavMeshAgent>();
-        carNav.speed = 4;
-        carNav.stoppingDistance = 0.5f;
-        car.AddComponent<Rigidbody>().isKinematic = true;
-        Box(car, new Vector3(2, 1, 1.2f));
-        car.AddComponent<AudioSource>();
+        Mover(car, 4, new Vector3(2, 1, 1.2f));
         CarNPC drive = car.AddComponent<CarNPC>();
         drive.myWaypoints = Route("CarRoute", -25, -30, 15, -30);
         drive.looping = drive.startingAtAwake = drive.startWithClosestPosition = true;
