@@ -38,6 +38,7 @@ public class OptionsController : MonoBehaviour
 
     void Apply()
     {
+        AkSoundEngine.SetRTPCValue("MusicVolume", muteMusic ? 0 : 100);
         AkSoundEngine.SetRTPCValue("SoundVolume", muteSound ? 0 : 100);
         QualitySettings.antiAliasing = antiAliasing ? 4 : 0;
         profile.GetSetting<AmbientOcclusion>().enabled.value = ambientOcclusion;

@@ -146,6 +146,7 @@ public class MenuTests
                 Tap("Vertical", -1f);
             }
             Assert.Contains("StopMusic", AkSoundEngine.posted);
+            Assert.Equal(0f, AkSoundEngine.rtpcValues["MusicVolume"]);
             Assert.Equal(0f, AkSoundEngine.rtpcValues["SoundVolume"]);
             Assert.Equal(0, QualitySettings.antiAliasing);
             Assert.False(o.profile.GetSetting<AmbientOcclusion>().enabled.value);
@@ -165,6 +166,13 @@ public class MenuTests
             Assert.Equal(0, QualitySettings.antiAliasing);
             Assert.False(Screen.fullScreen);
             Assert.False(OptionsController.optionsController.profile.GetSetting<MotionBlur>().enabled.value);
+            // The level's own music events play on, under the muted music volume.
+            SceneManager.LoadScene(3);
+            Play.Frames(2);
+            Assert.Contains("IntroMusic_Play", AkSoundEngine.posted);
+            Assert.Equal(0f, AkSoundEngine.rtpcValues["MusicVolume"]);
+            SceneManager.LoadScene(0);
+            Play.Frames(2);
             Tap("Vertical", -1f);
             Select();
             Assert.Equal("Sound: Off", Mc.soundVolume.text);
@@ -172,6 +180,7 @@ public class MenuTests
             Select();
             Assert.Equal("Music: On", Mc.musicVolume.text);
             Assert.Contains("StartMusic", AkSoundEngine.posted);
+            Assert.Equal(100f, AkSoundEngine.rtpcValues["MusicVolume"]);
         }
         finally
         {
