@@ -219,9 +219,10 @@ public class NPCSpotPlayer : MonoBehaviour {
 		}
 	}
 
+	// A person who sees the player again by then keeps its +1.
 	IEnumerator ForgetAboutPlayer(){
 		yield return new WaitForSeconds(forgetTime);
-		if(embarrassingPlayer){
+		if(embarrassingPlayer && !playerInSights){
 			meter.multiplier --;
 			embarrassingPlayer = false;
 		}
@@ -237,9 +238,15 @@ public class NPCSpotPlayer : MonoBehaviour {
 	}
 
 	void OnEnable () {
-		// NPCComponentController stops the coroutines off screen; the range check starts again here.
+		// NPCComponentController stops the coroutines off screen; the range check starts again here,
+		// and a spot or distraction they cut short ends and the walk goes on.
 		if(started){
 			StopCoroutine("CheckIfPlayerInRange");
+			if(spottedPlayer || distracted){
+				distracted = false;
+				ClearSpot();
+				Walk();
+			}
 			StartCoroutine("CheckIfPlayerInRange");
 		}
 	}

@@ -312,4 +312,38 @@ public class PeopleTests
         Assert.True(c.mySpotPlayer.enabled && c.mySpeech.enabled && c.myAnimation.enabled);
         Assert.True(c.mySpotPlayer.spottedPlayer);
     }
+
+    // Switched off with a forget pending, or while distracted, a person spots again once back
+    // on screen and keeps its +1; unseen, the pending forget takes it off.
+    [Fact]
+    public void OffScreen_BackOnScreenSpotsAgainAndKeepsItsPlusOne()
+    {
+        foreach (bool distracted in new[] { false, true })
+        {
+            Play.Scene(3);
+            NPCComponentController c = F("NPC_Watcher").GetComponent<NPCComponentController>();
+            NPCSpotPlayer s = c.mySpotPlayer;
+            c.updateTime = 1;
+            Put(20.5f, 0);
+            Wait(2);
+            Assert.Equal(1, M.multiplier);
+            if (distracted)
+            {
+                Throw(30, 2, -1.5f);
+                Wait(1.2f);
+                Assert.True(s.distracted);
+            }
+            Put(-5, 0);
+            for (int i = 0; i < 120 && s.enabled; i++) Play.Frames(1);
+            Assert.False(s.enabled);
+            // Back in its view (the can turned it to face up), closer than before: the view box has shrunk.
+            Put(distracted ? 30 : 23, distracted ? 4 : 0);
+            Wait(4);
+            Assert.True(s.exclamationPoint.enabled);
+            Assert.Equal(1, M.multiplier);
+        }
+        Put(-5, 0);
+        Wait(8);
+        Assert.Equal(0, M.multiplier);
+    }
 }
