@@ -123,6 +123,8 @@ public class Inventory : MonoBehaviour
             GameObject pants = Instantiate(roboPants, new Vector3(this.transform.position.x, this.transform.position.y, this.transform.position.z + 2), Quaternion.identity);
             Transform myPants = pants.transform;
             currentPants = myPants;
+            this.myPants.Add(myPants);
+            hasPants = true;
             myPants.parent = hands.transform;
             myPants.localEulerAngles = new Vector3(myPants.parent.localEulerAngles.x, 90f, myPants.parent.localEulerAngles.z);
         }

@@ -369,6 +369,10 @@ public class PlayerTests
             Assert.Equal(i < 3 ? 0 : 1, Inv.hands.Cast<Transform>().Count(t => t.name == "Pants_Robo(Clone)"));
         }
         Assert.Equal("Pants_Robo(Clone)", Inv.currentPants.name);
+        Assert.Equal(new[] { Inv.currentPants }, Inv.myPants);
+        Play.Frames(420);
+        Assert.Equal("PANTS!", Inv.pText.text);
+        Assert.Equal(Color.gray, KeepPlayerColors.winningPantsColor);
     }
 
     [Fact]
