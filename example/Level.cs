@@ -269,8 +269,11 @@ public static partial class Scenes
         em.redMeter.color = new Color(1, 0, 0, 0);
         em.face = Obj("Face", Vector3.zero, ui).AddComponent<Image>();
 
+        // The walk clip: a step of each foot, looping while Walking is set and the dressing pose is not.
         Animator anim = p.AddComponent<Animator>();
-        anim.AddEvent(0.5f, "FootstepSound");
+        anim.AddEvent(0.25f, "FootstepSound");
+        anim.AddEvent(0.75f, "FootstepSound");
+        anim.Loop(1, "Walking", "PuttingOnPants");
         PlayerAnimation pa = p.AddComponent<PlayerAnimation>();
         Set(pa, "rigBod", rb);
         Set(pa, "anim", anim);

@@ -380,17 +380,23 @@ public class PlayerTests
     {
         Play.Scene(3);
         Animator anim = P.GetComponent<Animator>();
-        Play.Frames(50, "Vertical", -1f);
+        System.Func<int> steps = () => AkSoundEngine.posted.Count(e => e == "Player_FootStep");
+        // About two steps a second once at walking speed, none while standing or dressing.
+        Play.Frames(125, "Vertical", -1f);
         Assert.True(anim.GetBool("Walking"));
         Assert.Equal(56.25f / 50, anim.speed, 3);
-        Assert.Contains("Player_FootStep", AkSoundEngine.posted);
-        Play.Frames(5);
+        Assert.Equal(4, steps());
+        Play.Frames(60);
         Assert.False(anim.GetBool("Walking"));
         Assert.Equal(1, anim.speed);
+        Assert.Equal(4, steps());
+        At(0, -6);
         Play.Frames(35, "Horizontal", -1f);
-        Play.Frames(5);
+        int walked = steps();
+        Play.Frames(60);
         Assert.True(anim.GetBool("PuttingOnPants"));
         Assert.False(P.canRotate);
+        Assert.Equal(walked, steps());
         Play.Frames(5, "Horizontal", 1f);
         Assert.False(anim.GetBool("PuttingOnPants"));
         Assert.True(anim.GetBool("Walking"));
