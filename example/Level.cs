@@ -370,7 +370,7 @@ public static partial class Scenes
         Color[] colors = { Color.blue, Color.red, Color.green, Color.yellow, Color.magenta, Color.cyan };
         for (int i = 0; i < pants.Length; i++)
         {
-            GameObject pair = Pants(pants[i], -4 - 2 * i, -6, colors[i % colors.Length]);
+            GameObject pair = Pants(pants[i], -4 - 2 * i, -6, pants[i] == "Pants_Ghost" ? ghostColor : colors[i % colors.Length]);
             if (i >= 10)
             {
                 // These are spawned in the game, so their names end in "(Clone)".

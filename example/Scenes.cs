@@ -7,6 +7,9 @@ using UnityEngine.Rendering.PostProcessing;
 
 public static partial class Scenes
 {
+    // The ghost pants' colour, worn after a win in the ghost material.
+    static Color ghostColor = new Color(0.64f, 0.64f, 0.64f, 0.284f);
+
     // pos is the local position under parent (the world position without one).
     public static GameObject Obj(string name, Vector3 pos, Transform parent = null)
     {
@@ -185,7 +188,7 @@ public static partial class Scenes
         isc.success = success;
         isc.sceneTransitionAnim = hk.sceneTransitionAnim;
         isc.pantsColors = new Color[] { Color.blue, Color.red, Color.green, Color.yellow, new Color(0.5f, 0, 0.5f) };
-        isc.ghostColor = new Color(0.64f, 0.64f, 0.64f, 0.284f);
+        isc.ghostColor = ghostColor;
         isc.ghostMaterial = new Material();
         isc.ghostMaterial.name = "Ghost";
         isc.myPants = new MeshRenderer[] { Mesh("PantsLeft", Color.white, man.transform), Mesh("PantsRight", Color.white, man.transform) };

@@ -51,12 +51,16 @@ public class IntroTests
         Assert.All(Pants(), p => Assert.NotEqual("Ghost", p.material.name));
         Assert.Equal(Color.cyan, IntroScreenController.introScreenController.colChars.skinColor);
 
-        Color ghost = new Color(0.64f, 0.64f, 0.64f, 0.284f);
-        KeepPlayerColors.winningPantsColor = ghost;
-        Play.Scene(4);
-        Play.Frames(1);
+        // A win in the town wearing Pants_Ghost.
+        Play.Scene(3);
+        PlayerMovement.pMovement.transform.position = new Vector3(-22, 0.5f, -3);
+        Play.Frames(25, "Vertical", -1f);
+        Play.Frames(500);
+        Play.Frames(10, "Jump", 1f);
+        Play.Frames(30);
+        Assert.Equal(4, SceneManager.loadedScene);
         Assert.All(Pants(), p => Assert.Equal("Ghost", p.material.name));
-        Assert.All(Pants(), p => Assert.Equal(ghost, p.material.color));
+        Assert.All(Pants(), p => Assert.Equal(new Color(0.64f, 0.64f, 0.64f, 0.284f), p.material.color));
     }
 
     [Fact]
