@@ -438,7 +438,9 @@ public static partial class Scenes
         radio.cooldown = 6;
         Stander("NPC_Listener1", 34, 30, 90);
         Stander("NPC_Listener2", 46, 34, 270);
-        GameObject can = Solid("Can", 40, 22, new Vector3(0.5f, 0.5f, 0.5f));
+        // On Ignore Raycast, so the player's wall rays let him walk into it and kick it up at the planter.
+        GameObject can = Solid("Can", 34, 24, new Vector3(0.5f, 0.5f, 0.5f));
+        can.layer = 2;
         can.AddComponent<Rigidbody>();
         Distraction thrown = can.AddComponent<Distraction>();
         thrown.radius = 10;
@@ -446,6 +448,7 @@ public static partial class Scenes
         thrown.topSpeed = 1;
         thrown.launchSpeed = 4;
         thrown.force = 50;
+        Solid("Planter", 34, 37, new Vector3(3, 1, 3));
 
         // North-west: doors, a checkpoint, mannequins, camera locks and a metal can.
         Door("SlidingDoor", -30, "Sliding Door");

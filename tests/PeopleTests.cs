@@ -231,6 +231,29 @@ public class PeopleTests
     }
 
     [Fact]
+    public void Distraction_KickedCanLaunchesAtThePlanterAndPullsTheListeners()
+    {
+        Play.Scene(3);
+        Put(34, 14);
+        Play.Frames(85, "Vertical", 1f);
+        Distraction can = F("Can").GetComponent<Distraction>();
+        Assert.True(can.launched);
+        Assert.True(can.GetComponent<Rigidbody>().velocity.z > 7.5f);
+        for (int i = 0; i < 60 && !can.coolingDown; i++) Play.Frames(1);
+        Vector3 hit = can.transform.position;
+        Assert.InRange(hit.z, 35, 36);
+        Transform[] l = { F("NPC_Listener1").transform, F("NPC_Listener2").transform };
+        float[] before = { (l[0].position - hit).magnitude, (l[1].position - hit).magnitude };
+        Wait(2);
+        for (int i = 0; i < 2; i++)
+        {
+            Assert.True(l[i].GetComponent<NPCSpotPlayer>().distracted);
+            Assert.True((l[i].position - hit).magnitude < before[i] - 3);
+        }
+        Assert.Equal(0, M.multiplier);
+    }
+
+    [Fact]
     public void Distraction_SlowCanNotLaunchedAndCooldownBlocksRepeat()
     {
         Play.Scene(3);

@@ -131,6 +131,18 @@ namespace UnityEngine
                 Pair old = Find(pairs, p);
                 if (old == null)
                 {
+                    // The one push the stand-in makes: a body at rest takes the velocity of a moving body that touches it.
+                    if (!p.trigger && p.ra != null && p.rb != null && !p.ra.isKinematic && !p.rb.isKinematic)
+                    {
+                        if (p.rb.velocity.sqrMagnitude == 0)
+                        {
+                            p.rb.velocity = p.ra.velocity;
+                        }
+                        else if (p.ra.velocity.sqrMagnitude == 0)
+                        {
+                            p.ra.velocity = p.rb.velocity;
+                        }
+                    }
                     Send(p, p.trigger ? "OnTriggerEnter" : "OnCollisionEnter");
                 }
                 else if (p.trigger)
