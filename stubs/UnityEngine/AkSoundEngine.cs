@@ -10,10 +10,9 @@ public static class AkSoundEngine
     public static Dictionary<string, string> switches = new Dictionary<string, string>();
     public static Dictionary<string, float> rtpcValues = new Dictionary<string, float>();
 
-    public static uint PostEvent(string eventName, GameObject gameObject)
+    public static void PostEvent(string eventName, GameObject gameObject)
     {
         posted.Add(eventName);
-        return (uint)posted.Count;
     }
 
     public static void SetState(string group, string state)

@@ -13,13 +13,12 @@ namespace UnityEngine
 
     public class BoxCollider : Collider
     {
-        public Vector3 center;
         public Vector3 size = new Vector3(1f, 1f, 1f);
 
         // An axis-aligned world box: rotation is ignored.
         internal override void GetBox(out Vector3 min, out Vector3 max)
         {
-            Vector3 c = transform.TransformPoint(center);
+            Vector3 c = transform.position;
             Vector3 s = Vector3.Scale(size, transform.lossyScale);
             Vector3 h = new Vector3(Math.Abs(s.x), Math.Abs(s.y), Math.Abs(s.z)) * 0.5f;
             min = c - h;

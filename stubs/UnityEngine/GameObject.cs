@@ -123,23 +123,16 @@ namespace UnityEngine
             }
         }
 
-        public static GameObject Find(string name)
-        {
-            foreach (GameObject g in Engine.objects)
-            {
-                if (g.name == name && Engine.Live(g.transform))
-                {
-                    return g;
-                }
-            }
-            return null;
-        }
+        public static GameObject Find(string name) => First(g => g.name == name);
 
-        public static GameObject FindGameObjectWithTag(string tag)
+        public static GameObject FindGameObjectWithTag(string tag) => First(g => g.tag == tag);
+
+        // The first live object in the scene that fits.
+        static GameObject First(System.Predicate<GameObject> fits)
         {
             foreach (GameObject g in Engine.objects)
             {
-                if (g.tag == tag && Engine.Live(g.transform))
+                if (fits(g) && Engine.Live(g.transform))
                 {
                     return g;
                 }

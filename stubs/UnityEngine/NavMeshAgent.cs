@@ -11,11 +11,10 @@ namespace UnityEngine.AI
         internal bool hasDestination;
         Vector3 target;
 
-        public bool SetDestination(Vector3 target)
+        public void SetDestination(Vector3 target)
         {
             this.target = target;
             hasDestination = true;
-            return true;
         }
 
         // Straight toward the destination on the ground plane, facing the way it goes.

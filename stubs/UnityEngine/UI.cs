@@ -5,7 +5,6 @@ namespace UnityEngine.UI
     {
         public string text = "";
         public int fontSize = 14;
-        public Color color = new Color(0f, 0f, 0f, 1f);
     }
 
     public class Image : Behaviour
