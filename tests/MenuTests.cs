@@ -4,26 +4,12 @@ using UnityEngine.Rendering.PostProcessing;
 using UnityEngine.SceneManagement;
 using UnityEngine.UI;
 using Xunit;
+using static Play;
 
 public class MenuTests
 {
     static MenuController_StartScreen Mc => MenuController_StartScreen.menuController;
     static MenuSelection Main => Mc.mainMenu.GetComponent<MenuSelection>();
-
-    static void Tap(string axis, float v, int n = 1)
-    {
-        for (int i = 0; i < n; i++)
-        {
-            Play.Frames(2, axis, v);
-            Play.Frames(1);
-        }
-    }
-
-    static void Select()
-    {
-        Play.Frames(3, "Jump", 1f);
-        Play.Frames(3);
-    }
 
     [Fact]
     public void MenuNavigation_DownMovesHighlight()

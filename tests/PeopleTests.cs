@@ -1,19 +1,14 @@
 using UnityEngine;
 using UnityEngine.AI;
 using Xunit;
+using static Play;
 
 public class PeopleTests
 {
-    static PlayerMovement P => PlayerMovement.pMovement;
-    static EmbarrassmentMeter M => EmbarrassmentMeter.pEmbarrassment;
-    static GameObject F(string n) => GameObject.Find(n);
     static NPCSpotPlayer Eyes(string n) => F(n).GetComponent<NPCSpotPlayer>();
     static NPCMovement Route(string n) => F(n).GetComponent<NPCMovement>();
     static Vector3 At(float x, float z) => new Vector3(x, 0.5f, z);
-    static void Put(float x, float z) => P.transform.position = At(x, z);
-    static void Wait(float s) => Play.Frames((int)(s * 60));
     static bool Hidden => P.inBush && P.bushCount == 1 && P.gameObject.layer == 17;
-    static int Count(string e) => AkSoundEngine.posted.FindAll(x => x == e).Count;
 
     static void Throw(float x, float z, float vz)
     {
@@ -120,7 +115,7 @@ public class PeopleTests
         Assert.True(s.exclamationPoint.enabled);
         Assert.False(s.questionMark.enabled);
         Assert.Equal(1, M.multiplier);
-        Assert.Equal(2, Count("NPC_Questioning"));
+        Assert.Equal(2, Posts("NPC_Questioning"));
         CameraMovement cam = CameraMovement.camMovement;
         Assert.Equal(s.transform, cam.spotter);
         Assert.Equal((P.transform.position.x + 30) / 2, cam.transform.position.x, 2);
@@ -144,7 +139,7 @@ public class PeopleTests
         Wait(3);
         Assert.True(Hidden);
         Assert.False(s.spottedPlayer || s.questionMark.enabled || s.exclamationPoint.enabled);
-        Assert.Equal(0, Count("NPC_Alert"));
+        Assert.Equal(0, Posts("NPC_Alert"));
 
         Play.Scene(3);
         Put(20.5f, 0);
@@ -192,11 +187,11 @@ public class PeopleTests
         Assert.Equal(F("ChildPanicRoute0").transform, child.currentWaypointList[0]);
         Assert.True(child.GetComponent<NPCSpeech>().mySpeech.enabled);
         Assert.Contains("NPC_Child_Start", AkSoundEngine.posted);
-        int asked = Count("NPC_Questioning");
+        int asked = Posts("NPC_Questioning");
         Wait(2.5f);
         Assert.True((child.transform.position - At(-8, 34)).magnitude < 1);
         Wait(2.5f);
-        Assert.True(Count("NPC_Questioning") - asked >= 6);
+        Assert.True(Posts("NPC_Questioning") - asked >= 6);
         Wait(1.5f);
         Assert.Equal(child.myWaypoints, child.currentWaypointList);
         Assert.False(child.GetComponent<NPCSpeech>().mySpeech.enabled);

@@ -1,25 +1,15 @@
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 public class PlayerTests
 {
-    static PlayerMovement P => PlayerMovement.pMovement;
     static Inventory Inv => Inventory.playerInventory;
-    static EmbarrassmentMeter E => EmbarrassmentMeter.pEmbarrassment;
     static HouseKeeping HK => HouseKeeping.houseKeeping;
     static Vector3 Pos => P.transform.position;
     static Vector3 Vel => P.GetComponent<Rigidbody>().velocity;
     static float Fov => Camera.main.fieldOfView;
-
-    static void At(float x, float z) => P.transform.position = new Vector3(x, 0.5f, z);
-
-    static void Key(KeyCode k, int n, params object[] axes)
-    {
-        Input.SetKey(k, true);
-        Play.Frames(n, axes);
-        Input.SetKey(k, false);
-    }
 
     // From the start onto Pants_Alley (x -4, z -6).
     static void ToPants(int left = 35)
@@ -75,11 +65,11 @@ public class PlayerTests
         Play.Scene(3);
         Key(KeyCode.LeftShift, 30, "Horizontal", 1f);
         Assert.Equal(3.5f, Vel.x, 3);
-        E.embarrassmentCurrent = 20;
+        M.embarrassmentCurrent = 20;
         Play.Frames(30, "Horizontal", 1f);
         Assert.InRange(Vel.x, 8.5f, 8.7f);
-        E.embarrassmentCurrent = 0;
-        At(-30, 0);
+        M.embarrassmentCurrent = 0;
+        Put(-30, 0);
         Play.Frames(20, "Vertical", 1f);
         Assert.True(P.inBush);
         Assert.Equal(4, Vel.z, 3);
@@ -89,22 +79,22 @@ public class PlayerTests
     public void Move_WallsStopMovementTowardEachSide()
     {
         Play.Scene(3);
-        At(66, 0);
+        Put(66, 0);
         Play.Frames(40, "Horizontal", 1f);
         Assert.True(P.right);
         Assert.InRange(Pos.x, 68.1f, 68.7f);
         Assert.Equal(0, Vel.x);
         Play.Frames(10, "Horizontal", -1f);
         Assert.True(Vel.x < 0);
-        At(74, 0);
+        Put(74, 0);
         Play.Frames(40, "Horizontal", -1f);
         Assert.True(P.left);
         Assert.InRange(Pos.x, 71.3f, 71.9f);
-        At(70, -4);
+        Put(70, -4);
         Play.Frames(40, "Vertical", 1f);
         Assert.True(P.forward);
         Assert.InRange(Pos.z, -2.1f, -1.5f);
-        At(70, 4);
+        Put(70, 4);
         Play.Frames(40, "Vertical", -1f);
         Assert.True(P.backward);
         Assert.InRange(Pos.z, 1.5f, 2.1f);
@@ -138,15 +128,15 @@ public class PlayerTests
     public void Flaming_NeedsEmbarrassment30AndStopsUnder20()
     {
         Play.Scene(3);
-        At(0, 14);
-        E.embarrassmentCurrent = 29;
+        Put(0, 14);
+        M.embarrassmentCurrent = 29;
         Play.Frames(40, "Horizontal", 1f);
         Assert.True(Vel.sqrMagnitude > 80);
         Assert.False(P.flaming);
-        E.embarrassmentCurrent = 35;
+        M.embarrassmentCurrent = 35;
         Play.Frames(2, "Horizontal", 1f);
         Assert.True(P.flaming);
-        E.embarrassmentCurrent = 19;
+        M.embarrassmentCurrent = 19;
         Play.Frames(2, "Horizontal", 1f);
         Assert.False(P.flaming);
     }
@@ -265,7 +255,7 @@ public class PlayerTests
         Play.Scene(3);
         Play.Frames(170, "Horizontal", 1f);
         Play.Frames(1400);
-        Assert.True(E.firedText.enabled);
+        Assert.True(M.firedText.enabled);
         Assert.True(HK.spaceText.enabled);
         Assert.False(HK.pantsScoreImage.activeSelf);
         Play.Frames(10, "Jump", 1f);
@@ -298,8 +288,7 @@ public class PlayerTests
         Assert.Contains("PauseSound", AkSoundEngine.posted);
         Play.Frames(30, "Horizontal", 1f);
         Assert.Equal(0, Pos.x);
-        Play.Frames(3, "Jump", 1f);
-        Play.Frames(10);
+        Select();
         Assert.False(PauseMenu.pauseMenu.paused);
         Assert.Equal(1, Time.timeScale);
         Assert.False(PauseMenu.pauseMenu.pausePanel.activeSelf);
@@ -315,8 +304,8 @@ public class PlayerTests
             Play.Scene(3);
             Key(KeyCode.Escape, 1);
             Play.Frames(2);
-            Play.Frames(2, "Vertical", i == 0 ? -1f : 1f);
-            Play.Frames(3, "Jump", 1f);
+            Tap("Vertical", i == 0 ? -1f : 1f);
+            Select();
             Play.Frames(40);
             Assert.Equal(1 - i, UnityEngine.SceneManagement.SceneManager.loadedScene);
             Assert.Equal(1, Time.timeScale);
@@ -347,7 +336,7 @@ public class PlayerTests
     public void Camera_LockZoneStopsVerticalFollowUntilUnlockZone()
     {
         Play.Scene(3);
-        At(-62, 40);
+        Put(-62, 40);
         Play.Frames(60, "Horizontal", -1f);
         Assert.True(CameraMovement.camMovement.lockVertical);
         Play.Frames(20, "Vertical", 1f);
@@ -390,7 +379,7 @@ public class PlayerTests
         Assert.False(anim.GetBool("Walking"));
         Assert.Equal(1, anim.speed);
         Assert.Equal(4, steps());
-        At(0, -6);
+        Put(0, -6);
         Play.Frames(35, "Horizontal", -1f);
         int walked = steps();
         Play.Frames(60);

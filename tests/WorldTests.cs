@@ -1,15 +1,12 @@
 using System.Collections.Generic;
 using UnityEngine;
 using Xunit;
+using static Play;
 
 public class WorldTests
 {
-    static Transform P { get { return PlayerMovement.pMovement.transform; } }
-    static void To(float x, float z) { P.position = new Vector3(x, 0.5f, z); }
-    static GameObject Go(string n) { return GameObject.Find(n); }
-    static bool Shown(string n) { return Go(n).GetComponent<MeshRenderer>().enabled; }
+    static bool Shown(string n) { return F(n).GetComponent<MeshRenderer>().enabled; }
     static string Say(Transform t) { return t.GetComponent<NPCSpeech>().mySpeech.text; }
-    static int Posts(string e) { return AkSoundEngine.posted.FindAll(s => s == e).Count; }
     static List<NPCMovement> Npcs(string n)
     {
         return new List<NPCMovement>(Object.FindObjectsOfType<NPCMovement>()).FindAll(m => m.name == n + "(Clone)");
@@ -20,7 +17,7 @@ public class WorldTests
     {
         for (int f = 0; f < frames; f++)
         {
-            Vector3 d = a.position - a.forward * behind - P.position;
+            Vector3 d = a.position - a.forward * behind - P.transform.position;
             Input.SetAxis("Horizontal", Mathf.Abs(d.x) > .5f ? System.Math.Sign(d.x) : 0);
             Input.SetAxis("Vertical", Mathf.Abs(d.z) > .5f ? System.Math.Sign(d.z) : 0);
             Engine.Frame(1f / 60);
@@ -32,11 +29,11 @@ public class WorldTests
     public void Doors_SlidingOpensWhenEnteredAndClosesAfterOTime()
     {
         Play.Scene(3);
-        To(-30, 26);
+        Put(-30, 26);
         Play.Frames(72, "Vertical", 1f);
-        Assert.True(P.position.z > 32);
+        Assert.True(P.transform.position.z > 32);
         Assert.False(Shown("LeftPanel"));
-        Assert.False(Go("RightPanel").GetComponent<BoxCollider>().enabled);
+        Assert.False(F("RightPanel").GetComponent<BoxCollider>().enabled);
         Assert.Equal(1, Posts("OpenDoor_Sliding"));
         Play.Frames(70);
         Assert.True(Shown("LeftPanel"));
@@ -47,17 +44,17 @@ public class WorldTests
     public void Doors_HingedClosesAfterOTimeAndLockShowsMaxTimeAfterLastBump()
     {
         Play.Scene(3);
-        To(-40, 26);
+        Put(-40, 26);
         Play.Frames(72, "Vertical", 1f);
-        Transform door = Go("HingedDoor").transform.Find("Door");
-        Assert.True(P.position.z > 32);
+        Transform door = F("HingedDoor").transform.Find("Door");
+        Assert.True(P.transform.position.z > 32);
         Assert.False(door.GetComponent<MeshRenderer>().enabled);
         Play.Frames(70);
         Assert.True(door.GetComponent<BoxCollider>().enabled);
         Assert.Equal(new[] { 1, 1 }, new[] { Posts("OpenDoor"), Posts("CloseDoor") });
 
-        GameObject lockUI = Go("LockedDoor").GetComponent<LockedDoorController>().lockUI;
-        To(-50, 28.6f);
+        GameObject lockUI = F("LockedDoor").GetComponent<LockedDoorController>().lockUI;
+        Put(-50, 28.6f);
         Play.Frames(10, "Vertical", 1f);
         Play.Frames(30, "Vertical", -1f);
         Assert.True(lockUI.activeSelf);
@@ -77,14 +74,14 @@ public class WorldTests
     public void Fence_BreaksOnlyWhenFlamingAndDumpsterRattlesAtFullSpeed()
     {
         Play.Scene(3);
-        To(57, 0);
+        Put(57, 0);
         Play.Frames(60, "Horizontal", 1f);
-        Assert.NotNull(Go("Fence"));
-        To(46, 0);
+        Assert.NotNull(F("Fence"));
+        Put(46, 0);
         // Embarrassed enough to flame at full speed.
         EmbarrassmentMeter.pEmbarrassment.embarrassmentCurrent = 60;
         Play.Frames(90, "Horizontal", 1f);
-        Assert.Null(Go("Fence"));
+        Assert.Null(F("Fence"));
         Assert.Equal(5, Count("FencePanel(Clone)"));
         Play.Frames(60, "Horizontal", 1f);
         Assert.Equal(2, Posts("BangMetal"));
@@ -96,16 +93,16 @@ public class WorldTests
         KeepPlayerColors.skinColor = Color.green;
         KeepPlayerColors.hairColor = Color.blue;
         Play.Scene(3);
-        To(-30, 40);
+        Put(-30, 40);
         Play.Frames(30, "Horizontal", -1f);
-        Assert.True(Go("CaveMannequin2").GetComponent<Rigidbody>().isKinematic);
-        Assert.Equal(Color.green, Go("CaveMannequin2").GetComponent<MeshRenderer>().material.color);
-        Assert.Equal(Color.blue, Go("CaveMannequin2").transform.Find("Hair").GetComponent<MeshRenderer>().material.color);
+        Assert.True(F("CaveMannequin2").GetComponent<Rigidbody>().isKinematic);
+        Assert.Equal(Color.green, F("CaveMannequin2").GetComponent<MeshRenderer>().material.color);
+        Assert.Equal(Color.blue, F("CaveMannequin2").transform.Find("Hair").GetComponent<MeshRenderer>().material.color);
         Play.Frames(30, "Horizontal", -1f);
-        Assert.False(Go("CaveMannequin2").GetComponent<Rigidbody>().isKinematic);
-        Assert.Contains(Go("HangingClothes_Rack").transform.Find("default_Shirts").GetComponent<MeshRenderer>().material.color, new[] { Color.red, Color.blue, Color.yellow });
+        Assert.False(F("CaveMannequin2").GetComponent<Rigidbody>().isKinematic);
+        Assert.Contains(F("HangingClothes_Rack").transform.Find("default_Shirts").GetComponent<MeshRenderer>().material.color, new[] { Color.red, Color.blue, Color.yellow });
 
-        To(-34, 48);
+        Put(-34, 48);
         Play.Frames(40, "Horizontal", -1f);
         Assert.Equal(56.25f, AkSoundEngine.rtpcValues["MetalObjectHit"]);
         Play.Frames(20, "Horizontal", 1f);
@@ -121,7 +118,7 @@ public class WorldTests
     public void Checkpoint_EnteringSetsRespawnPoint()
     {
         Play.Scene(3);
-        To(-20, 40);
+        Put(-20, 40);
         Assert.Equal("StartPoint", HouseKeeping.houseKeeping.respawnPoint.name);
         Play.Frames(60, "Horizontal", -1f);
         Assert.Equal("CheckpointPoint", HouseKeeping.houseKeeping.respawnPoint.name);
@@ -131,7 +128,7 @@ public class WorldTests
     public void RemoveClothes_HidesSoldRackAndRestoresKeptRack()
     {
         Play.Scene(3);
-        Transform sold = Go("HangingClothes_Sold").transform, kept = Go("HangingClothes_Kept").transform;
+        Transform sold = F("HangingClothes_Sold").transform, kept = F("HangingClothes_Kept").transform;
         Play.Frames(70);
         Assert.False(sold.GetComponent<BoxCollider>().enabled);
         Assert.False(sold.GetComponent<BushController>().enabled);
@@ -155,13 +152,13 @@ public class WorldTests
         var starts = new HashSet<float>();
         var ends = new HashSet<float>();
         // From x 87 the spawn point at x 75 is on screen: only x 125 spawns.
-        To(87, 3);
+        Put(87, 3);
         for (int i = 0; i < 4800; i++)
         {
             if (i == 1800)
             {
                 Assert.Equal(new HashSet<float> { 125 }, starts);
-                To(100, 3);
+                Put(100, 3);
             }
             Play.Frames(1);
             foreach (NPCMovement m in Npcs("NPC_Passerby"))
@@ -182,7 +179,7 @@ public class WorldTests
     public void Spawners_ShoppersTakeOneOfThreeRoutesButNotWhileSpotOnScreen()
     {
         Play.Scene(3);
-        ClothingStoreNPCSpawner store = Go("ClothingStoreNPCSpawner").GetComponent<ClothingStoreNPCSpawner>();
+        ClothingStoreNPCSpawner store = F("ClothingStoreNPCSpawner").GetComponent<ClothingStoreNPCSpawner>();
         Play.Frames(5400);
         var ends = new HashSet<string>();
         foreach (NPCMovement m in Npcs("NPC_Shopper"))
@@ -196,7 +193,7 @@ public class WorldTests
             }
         }
         Assert.Equal(3, ends.Count);
-        To(86, 46);
+        Put(86, 46);
         int n = Npcs("NPC_Shopper").Count;
         Play.Frames(1800);
         Assert.Equal(n, Npcs("NPC_Shopper").Count);
@@ -226,8 +223,8 @@ public class WorldTests
     public void Spawners_ChangingRoomDoorShowsOnlyWithOneInside()
     {
         Play.Scene(3);
-        ChangingRoomController room = Go("ChangingRoom").GetComponent<ChangingRoomController>();
-        To(92, 61);
+        ChangingRoomController room = F("ChangingRoom").GetComponent<ChangingRoomController>();
+        Put(92, 61);
         Play.Frames(1);
         Assert.False(Shown("ChangingRoomDoor"));
         for (int i = 0; i < 3000 && room.occupantCount == 0; i++) Play.Frames(1);
@@ -245,14 +242,14 @@ public class WorldTests
     public void GasAttendant_LeadsToBathroomAndItsTriggerWakesCustomer()
     {
         Play.Scene(3);
-        Transform a = Go("NPC_Attendant").transform;
-        Assert.Null(Go("NPC_GasCustomer"));
-        To(37, -26);
+        Transform a = F("NPC_Attendant").transform;
+        Assert.Null(F("NPC_GasCustomer"));
+        Put(37, -26);
         Follow(a, 1200, 3);
-        Assert.NotNull(Go("NPC_GasCustomer"));
-        Assert.NotNull(Go("bathroomDoor"));
+        Assert.NotNull(F("NPC_GasCustomer"));
+        Assert.NotNull(F("bathroomDoor"));
         Follow(a, 900, 3);
-        Assert.Null(Go("bathroomDoor"));
+        Assert.Null(F("bathroomDoor"));
         Assert.Equal("Good luck!", Say(a));
     }
 
@@ -260,14 +257,14 @@ public class WorldTests
     public void GasAttendant_StopsWhenPlayerFallsBehindAndResumes()
     {
         Play.Scene(3);
-        Transform a = Go("NPC_Attendant").transform;
+        Transform a = F("NPC_Attendant").transform;
         Play.Frames(180);
         Assert.Equal("Huh?", Say(a));
         float x = a.position.x;
         Play.Frames(120);
         Assert.Equal("Hey where'd you go?", Say(a));
         Assert.Equal(x, a.position.x);
-        To(37, -26);
+        Put(37, -26);
         Follow(a, 450, 3);
         Assert.Equal("Follow me!", Say(a));
         Assert.True(a.position.x > 48);
