@@ -31,6 +31,7 @@ public class CarNPC_Spotting : MonoBehaviour {
 	private NavMeshAgent nma;
 	CameraMovement myCam;
 	AudioSource audSor;
+	bool started;
 
 	//Methods
 	public void Start(){
@@ -46,6 +47,7 @@ public class CarNPC_Spotting : MonoBehaviour {
 		// sets it back.
 		mAngle = rAngle;
 		StartCoroutine("CheckIfPlayerInRange");
+		started = true;
 	}
 
 	void Update () {
@@ -184,9 +186,11 @@ public class CarNPC_Spotting : MonoBehaviour {
 			exclamationPoint.enabled = true;
 			audSor.clip = alertedSound;
 			audSor.Play();
-			// Each confirmed spotter adds 1 to the multiplier; ForgetAboutPlayer takes it back off
-			// later.
-			player.GetComponent<EmbarrassmentMeter>().multiplier ++;
+			// Each spotter adds 1 to the multiplier at most, also when it sees the player again before
+			// a pending forget; ForgetAboutPlayer takes it back off later.
+			if(!embarrassingPlayer){
+				player.GetComponent<EmbarrassmentMeter>().multiplier ++;
+			}
 
 			embarrassingPlayer = true;
 			AlertNearby();
@@ -259,6 +263,11 @@ public class CarNPC_Spotting : MonoBehaviour {
 			questionMark.enabled = false;
 			exclamationPoint.enabled = false;
 			StopCoroutine("SpotPlayer");
+			StopCoroutine("CheckPlayerStillInView");
+			if(embarrassingPlayer){
+				StopCoroutine("ForgetAboutPlayer");
+				StartCoroutine("ForgetAboutPlayer");
+			}
 			StopCoroutine("CheckIfPlayerInRange");
 			myMove.StopCoroutine("WalkTheLine");
 			nma.isStopped = true;
@@ -299,7 +308,9 @@ public class CarNPC_Spotting : MonoBehaviour {
 
 	//Toggling the gameObject that the script is attached to - OnEnable runs every time the gameobject is set to active
 	void OnEnable () {
-		// Start restarts the range check when the object is enabled again.
-		Start();
+		// Start restarts the range check when the object is enabled again after its first run.
+		if(started){
+			Start();
+		}
 	}
 }

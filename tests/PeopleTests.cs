@@ -169,6 +169,17 @@ public class PeopleTests
         Assert.Equal(x, car.position.x);
         Assert.True(s.exclamationPoint.enabled);
         Assert.Equal(1, M.multiplier);
+        // Lost behind it and seen again in front before forgetTime: still 1, then forgotten.
+        Put(car.position.x - 5, -30);
+        Wait(1);
+        Assert.False(s.spottedPlayer);
+        Put(car.position.x + 4, -29);
+        Wait(1.5f);
+        Assert.True(s.exclamationPoint.enabled);
+        Assert.Equal(1, M.multiplier);
+        Put(car.position.x - 5, -30);
+        Wait(4);
+        Assert.Equal(0, M.multiplier);
 
         Play.Scene(3);
         Put(-28.5f, -32.5f);
