@@ -100,6 +100,11 @@ public class BushController : MonoBehaviour {
 		if(coll.transform == player){
 			containsPlayer = false;
 			occupantsCounter--;
+			// Leaving the trigger while still within range gives back this bush's share too.
+			if (checkingDist == true) {
+				checkingDist = false;
+				PlayerMovement.pMovement.bushCount--;
+			}
 		}
 		if(coll.name.Contains("NPC")){
 			NPCSpotPlayer npc = coll.GetComponent<NPCSpotPlayer> ();
@@ -126,7 +131,13 @@ public class BushController : MonoBehaviour {
 			PlayerMovement.pMovement.bushCount--;
 		}
 		if (occupantsCounter > 0) {
+			// The occupants are released too; those still inside enter again when it is enabled.
 			occupantsCounter = 0;
+			containsPlayer = false;
+			foreach (NPCSpotPlayer npc in currentNPCs) {
+				npc.inBush = false;
+			}
+			currentNPCs.Clear ();
 			occupied = false;
 			//Deactivate
 			transform.localScale = mySize;

@@ -90,15 +90,17 @@ public class CollisionBasedOnPlayerMovement : MonoBehaviour {
 			}
 		}
 		else{
-			if (!notMoving){
-				if (occupied){
-					occupied = false;
-					foreach (BoxCollider b in myCollisions){
-						b.enabled = false;
-					}
-					foreach (MeshRenderer m in myMeshes){
-						m.enabled = false;
-					}
+			// A still-only spot left at a slow pace gives back its share of bushCount here.
+			if (occupied){
+				occupied = false;
+				if (notMoving){
+					PlayerMovement.pMovement.bushCount--;
+				}
+				foreach (BoxCollider b in myCollisions){
+					b.enabled = false;
+				}
+				foreach (MeshRenderer m in myMeshes){
+					m.enabled = false;
 				}
 			}
 		}
@@ -129,6 +131,11 @@ public class CollisionBasedOnPlayerMovement : MonoBehaviour {
 	/// </summary>
 	void OnEnable () {
 		StartCoroutine("DealWithCollision");
+	}
+
+	// Disabling the component does not stop its coroutines, so the loop is stopped here.
+	void OnDisable () {
+		StopCoroutine("DealWithCollision");
 	}
 
 

@@ -39,6 +39,10 @@ public class PeopleTests
         Play.Frames(12, "Horizontal", -1f);
         Assert.True(Hidden && P.inClothing);
         Assert.Contains("EnterClothing", AkSoundEngine.posted);
+        // Taken out of the rack at once, while still within its range.
+        Put(-38, 10);
+        Play.Frames(2);
+        Assert.False(P.inBush);
     }
 
     [Fact]
@@ -71,6 +75,23 @@ public class PeopleTests
         Play.Frames(20, "Horizontal", 1f);
         Assert.False(P.inBush);
         Assert.False(F("Cover").GetComponent<MeshRenderer>().enabled);
+        // Taken out of it while under its speed limit, he is out too.
+        Put(-42, 0);
+        Play.Frames(20);
+        Assert.True(Hidden);
+        Put(-42, 6);
+        Play.Frames(10);
+        Assert.False(P.inBush || F("Cover").GetComponent<MeshRenderer>().enabled);
+
+        // A rack emptied with the player inside and restocked is back to its size once he leaves.
+        Transform kept = F("HangingClothes_Kept").transform;
+        Put(96, 34);
+        Play.Frames(5);
+        kept.GetComponent<BoxCollider>().enabled = kept.GetComponent<BushController>().enabled = false;
+        Wait(1.2f);
+        Assert.True(Hidden);
+        Play.Frames(30, "Vertical", -1f);
+        Assert.Equal(1, kept.localScale.x, 3);
     }
 
     [Fact]
