@@ -377,6 +377,8 @@ public static partial class Scenes
                 Object.Instantiate(Prefab(pair), pair.transform.position, Quaternion.identity);
             }
         }
+        // A second Pants_Vintage east of the start: the fourteenth pair, that gold takes.
+        Pants("Pants_Vintage", 2, -6, Color.yellow);
 
         // East: people on routes, and past them the fence and a metal dumpster.
         Stander("NPC_Watcher", 30, 0, 270);

@@ -99,7 +99,7 @@ public class HouseKeeping : MonoBehaviour
                 {
                     seconds++;
                 }
-                miliseconds = 0;
+                miliseconds -= 100;
             }
             // Uses scaled delta time, so the slow motion during a restart and a zero time scale
             // both slow or stop the clock.
@@ -113,6 +113,8 @@ public class HouseKeeping : MonoBehaviour
             if (Input.GetAxisRaw("Jump") == 1)
             {
                 Time.timeScale = 1;
+                // Cleared so a held Jump starts one transition.
+                waitingForRespawn = false;
                 if (!succeeded)
                 {
                     StartCoroutine("TransitionScene", 1);
@@ -165,14 +167,15 @@ public class HouseKeeping : MonoBehaviour
                     pantsText.enabled = false;
                     pantsCollectedCount = Inventory.playerInventory.myPants.Count;
                     // Each medal adds one bonus pair to the count. For example, 14 real pants
-                    // gives 14 + 1 + 1 = 16, and the two extra slots show the medal sprites.
+                    // gives 14 + 1 + 1 = 16, and the two extra slots show the medal sprites. Gold
+                    // counts the real pants, so silver's bonus does not earn it.
                     if (pantsCollectedCount >= 7)
                     {
                         pantsCollectedCount += 1;
                         earnedSilver = true;
                     }
 
-                    if (pantsCollectedCount >= 14)
+                    if (Inventory.playerInventory.myPants.Count >= 14)
                     {
                         pantsCollectedCount += 1;
                         earnedGold = true;

@@ -222,12 +222,20 @@ public class PlayerTests
         Assert.Equal("8", HK.scoreText_Pants.text);
         Assert.True(HK.earnedSilver);
         Assert.False(HK.earnedGold);
+        // Thirteen real pants: silver's bonus pair does not make it gold.
         Score(240);
-        Play.Frames(2200);
-        Assert.Equal("15", HK.scoreText_Pants.text);
+        Assert.Equal("14", HK.scoreText_Pants.text);
+        Assert.False(HK.earnedGold);
+        // The fourteenth, east of the start, makes it gold.
+        Play.Scene(3);
+        Play.Frames(50, "Vertical", -1f);
+        Play.Frames(22, "Horizontal", 1f);
+        Play.Frames(272, "Horizontal", -1f);
+        Play.Frames(3000);
+        Assert.Equal("16", HK.scoreText_Pants.text);
         Assert.True(HK.earnedGold);
-        Assert.Equal("Pants_Silver", HK.scorePantsImages[13].sprite.name);
-        Assert.Equal("Pants_Gold", HK.scorePantsImages[14].sprite.name);
+        Assert.Equal("Pants_Silver", HK.scorePantsImages[14].sprite.name);
+        Assert.Equal("Pants_Gold", HK.scorePantsImages[15].sprite.name);
         Assert.Equal(1, PlayerPrefs.GetInt("Pants_Gold"));
         Assert.Equal(1, PlayerPrefs.GetInt("Pants_Robo"));
     }
@@ -240,7 +248,7 @@ public class PlayerTests
             Play.Scene(3);
             SavedInfo.localMostPants = 1;
             SavedInfo.localBestTime = 30 + 31 * i;
-            Play.Frames(3210 + 61 * i);
+            Play.Frames(3150 + 60 * i);
             ToPants();
             Play.Frames(650);
             Assert.Equal(i == 0 ? "0:59" : "1:00", HK.scoreText_Minutes.text);
