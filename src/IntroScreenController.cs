@@ -55,11 +55,12 @@ public class IntroScreenController : MonoBehaviour {
 
     void Update()
     {
-        // Jump held across frames calls PlayCutscene again each frame and starts another
-        // transition each time.
+        // Jump starts the cutscene once: the script then stops updating, so a held Jump starts
+        // one transition.
         if (Input.GetAxisRaw("Jump") == 1)
         {
             PlayCutscene();
+            enabled = false;
         }
     }
 
