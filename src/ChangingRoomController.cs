@@ -107,4 +107,10 @@ public class ChangingRoomController : MonoBehaviour
     {
         StartCoroutine("ManageLine");
     }
+
+    // Disabling the component does not stop its coroutines, so the loop is stopped here.
+    private void OnDisable()
+    {
+        StopCoroutine("ManageLine");
+    }
 }

@@ -248,4 +248,10 @@ public class GasStationAttendant : MonoBehaviour
     {
         StartCoroutine("CheckDoorRange");
     }
+
+    // Disabling the component does not stop its coroutines, so the loop is stopped here.
+    private void OnDisable()
+    {
+        StopCoroutine("CheckDoorRange");
+    }
 }

@@ -12,6 +12,7 @@ public class LaundromatNPCSpawner : MonoBehaviour {
 	
 	public int npcCount;
 	public float spawnTime;
+	bool started;
 
     public Transform[] washers;
     public Transform[] tables;
@@ -23,6 +24,7 @@ public class LaundromatNPCSpawner : MonoBehaviour {
 
 	void Start () {
         StartCoroutine("SpawnNPCs");
+        started = true;
 	}
 
 	void Update () {
@@ -39,7 +41,11 @@ public class LaundromatNPCSpawner : MonoBehaviour {
 	}
 
     void OnEnable () {
-        // Re-enabling starts a new spawn loop, since disabling stops the previous one.
-        Start();
+        // Re-enabling after the first Start starts a new spawn loop, since disabling stops the
+        // previous one.
+        if (started)
+        {
+            Start();
+        }
     }
 }

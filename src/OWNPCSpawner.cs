@@ -16,6 +16,7 @@ public class OWNPCSpawner : MonoBehaviour {
 	public float waitTime;
 
 	public bool spawning;
+	bool started;
 	void Start(){
 		player = GameObject.FindGameObjectWithTag("Player").transform;
 
@@ -25,6 +26,7 @@ public class OWNPCSpawner : MonoBehaviour {
 			wayPoints_R[i] = wayPoints[wayPoints.Length - 1 -i];
 		}
 		StartCoroutine("CheckPlayerDistance");
+		started = true;
 
 	}
 
@@ -80,7 +82,10 @@ public class OWNPCSpawner : MonoBehaviour {
 		StartCoroutine("CheckPlayerDistance");
 	}
 
+	// Re-enabling after the first Start starts the distance check again.
 	void OnEnable(){
-		Start();
+		if(started){
+			Start();
+		}
 	}
 }

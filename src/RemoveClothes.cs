@@ -88,4 +88,10 @@ public class RemoveClothes : MonoBehaviour
     {
         StartCoroutine("CheckClothing");
     }
+
+    // Disabling the component does not stop its coroutines, so the loop is stopped here.
+    private void OnDisable()
+    {
+        StopCoroutine("CheckClothing");
+    }
 }

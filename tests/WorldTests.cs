@@ -129,6 +129,13 @@ public class WorldTests
     {
         Play.Scene(3);
         Transform sold = F("HangingClothes_Sold").transform, kept = F("HangingClothes_Kept").transform;
+        RemoveClothes remover = F("ClothesRemover").GetComponent<RemoveClothes>();
+        // Switched off, it checks nothing; switched on again, it does.
+        Play.Frames(1);
+        remover.enabled = false;
+        Play.Frames(70);
+        Assert.True(sold.GetComponent<BoxCollider>().enabled);
+        remover.enabled = true;
         Play.Frames(70);
         Assert.False(sold.GetComponent<BoxCollider>().enabled);
         Assert.False(sold.GetComponent<BushController>().enabled);
@@ -151,8 +158,9 @@ public class WorldTests
         var seen = new HashSet<NPCMovement>();
         var starts = new HashSet<float>();
         var ends = new HashSet<float>();
-        // From x 87 the spawn point at x 75 is on screen: only x 125 spawns.
+        // From x 87 the spawn point at x 75 is on screen: only x 125 spawns. The camera is put there too.
         Put(87, 3);
+        Camera.main.transform.position = new Vector3(87, 15, 3);
         for (int i = 0; i < 4800; i++)
         {
             if (i == 1800)
@@ -204,7 +212,7 @@ public class WorldTests
     {
         Play.Scene(3);
         Play.Frames(1);
-        LaundromatNPC c = Object.FindObjectsOfType<LaundromatNPC>()[0];
+        LaundromatNPC c = Assert.Single(Object.FindObjectsOfType<LaundromatNPC>());
         NPCMovement m = c.GetComponent<NPCMovement>();
         Assert.Equal(12, m.myWaypoints.Length);
         Assert.Equal("LaundromatExit", m.myWaypoints[11].name);
