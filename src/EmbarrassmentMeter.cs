@@ -28,6 +28,7 @@ public class EmbarrassmentMeter : MonoBehaviour
     public Image face;
 
     private float gVel;
+    private float aVel;
 
     private void Awake()
     {
@@ -55,8 +56,7 @@ public class EmbarrassmentMeter : MonoBehaviour
         myMeters.localScale = new Vector2(myMeters.localScale.x, newGrow);
 
         Color newColor = redMeter.color;
-        // Reuses gVel from the height damp above, so the two smoothings share one velocity.
-        float newAlpha = Mathf.SmoothDamp(newColor.a, myMeters.localScale.y, ref gVel, Time.deltaTime);
+        float newAlpha = Mathf.SmoothDamp(newColor.a, myMeters.localScale.y, ref aVel, Time.deltaTime);
         newColor = new Color(newColor.r, newColor.g, newColor.b, newAlpha);
         redMeter.color = newColor;
     }

@@ -189,8 +189,7 @@ public class Inventory : MonoBehaviour
 
             buffering = false;
             puttingOnPants = false;
-            // Resets to a fixed 5 rather than maxPantsCounter.
-            pantsCounter = 5;
+            pantsCounter = maxPantsCounter;
             PlayerMovement.pMovement.puttingOnPants = false;
 
             AkSoundEngine.SetState("TotalStates", "None");

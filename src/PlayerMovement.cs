@@ -573,7 +573,7 @@ public class PlayerMovement : MonoBehaviour {
 		Vector3 rasterRight = antennaBase.forward;
 		Debug.DrawRay(antennaBase.position, rasterRight, Color.blue);
 		RaycastHit hit;
-		if (Physics.Raycast(antennaBase.position, rasterRight, out hit, 1f)) {
+		if (Physics.Raycast(antennaBase.position, rasterRight, out hit, antennaRange)) {
 			if (hit.collider.tag != "Bush" && hit.collider.tag != "CaveMannequin" && hit.collider.tag != "Pants" && hit.collider.tag != "NPC") {
 				forward = true;
 			} else {
