@@ -377,7 +377,7 @@ public static partial class Scenes
                 Object.Instantiate(Prefab(pair), pair.transform.position, Quaternion.identity);
             }
         }
-        // A second Pants_Vintage east of the start: the fourteenth pair, that gold takes.
+        // A second Pants_Vintage east of the start: the fourteenth pair, which gold needs.
         Pants("Pants_Vintage", 2, -6, Color.yellow);
 
         // East: people on routes, and past them the fence and a metal dumpster.

@@ -228,9 +228,8 @@ public class PlayerTests
         Assert.False(HK.earnedGold);
         // The fourteenth, east of the start, makes it gold.
         Play.Scene(3);
-        Play.Frames(50, "Vertical", -1f);
         Play.Frames(22, "Horizontal", 1f);
-        Play.Frames(272, "Horizontal", -1f);
+        ToPants(272);
         Play.Frames(3000);
         Assert.Equal("16", HK.scoreText_Pants.text);
         Assert.True(HK.earnedGold);
