@@ -81,7 +81,7 @@ public class IntroScreenController : MonoBehaviour {
         }
     }
 
-    System.Collections.IEnumerator TransitionScene(int scene)
+    IEnumerator TransitionScene(int scene)
     {
         sceneTransitionAnim.SetBool("Transitioning", true);
         // Gives the transition animation half a second before the scene loads.

@@ -46,7 +46,7 @@ public class LaundromatNPC : MonoBehaviour {
 		if (myMove.currentWaypointNum == 7 && !folding){
 
 			folding = true;
-			myPants = (GameObject)Instantiate(pants, myCounter.position, Quaternion.identity);
+			myPants = Instantiate(pants, myCounter.position, Quaternion.identity);
 		} else if (myMove.currentWaypointNum == 11 && folding){
 			
 			folding = false;

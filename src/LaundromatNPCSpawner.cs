@@ -32,7 +32,7 @@ public class LaundromatNPCSpawner : MonoBehaviour {
 	}
 
 	IEnumerator SpawnNPCs () {
-        GameObject newNPC = (GameObject)Instantiate(LaundroNPC, startPoint.position, Quaternion.identity);
+        GameObject newNPC = Instantiate(LaundroNPC, startPoint.position, Quaternion.identity);
         // Adds the component at runtime so its Start runs after mySpawner has been set.
         LaundromatNPC laundro = newNPC.AddComponent<LaundromatNPC>();
         laundro.mySpawner = this;

@@ -150,10 +150,10 @@ public class MenuController_StartScreen : MonoBehaviour
     /// <summary>
     /// Lets the transition animation play for half a second before the scene loads.
     /// </summary>
-    System.Collections.IEnumerator TransitionScene(int scene)
+    IEnumerator TransitionScene(int scene)
     {
         sceneTransitionAnim.SetBool("Transitioning", true);
         yield return new WaitForSeconds(.5f);
-        UnityEngine.SceneManagement.SceneManager.LoadScene(scene);
+        SceneManager.LoadScene(scene);
     }
 }
