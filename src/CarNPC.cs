@@ -18,10 +18,6 @@ public class CarNPC : MonoBehaviour {
 		// of about 1.7 units, not 3.
 		range = nma.stoppingDistance + 2;
 
-		int waypointsLength = 0;
-		if (myWaypoints.Length > waypointsLength)
-			waypointsLength = myWaypoints.Length;
-
 		float closestPosition = 1000000;
 		int nCP = 0;
 		// Begins at the nearest waypoint by squared distance; otherwise it starts at index 0.

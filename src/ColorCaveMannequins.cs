@@ -17,8 +17,6 @@ public class ColorCaveMannequins : MonoBehaviour {
 		// Waits so the player's colours are already set before they are copied onto the mannequin.
 		yield return new WaitForSeconds(0.3f);
 
-		GameObject colObj = GameObject.Find("PlayerColors");
-
 		skinColor = KeepPlayerColors.skinColor;
 		foreach(MeshRenderer skinMR in mySkin){
 			skinMR.material.color = skinColor;

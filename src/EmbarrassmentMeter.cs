@@ -78,8 +78,7 @@ public class EmbarrassmentMeter : MonoBehaviour
 
                 if (OptionsController.optionsController.muteMusic == false)
                 {
-                    Transform myTransform = OptionsController.optionsController.transform;
-                    AkSoundEngine.PostEvent("AlertMusic_Play", myTransform.gameObject);
+                    AkSoundEngine.PostEvent("AlertMusic_Play", OptionsController.optionsController.gameObject);
                 }
             }
             else
@@ -89,8 +88,7 @@ public class EmbarrassmentMeter : MonoBehaviour
                 StopCoroutine("CooldownMusic");
 
                 playingAlertMusic = true;
-                Transform myTransform = OptionsController.optionsController.transform;
-                AkSoundEngine.PostEvent("AlertMusic_Continue", myTransform.gameObject);
+                AkSoundEngine.PostEvent("AlertMusic_Continue", OptionsController.optionsController.gameObject);
             }
 
 
@@ -239,8 +237,7 @@ public class EmbarrassmentMeter : MonoBehaviour
 
         if (OptionsController.optionsController.muteMusic == false)
         {
-            Transform myTransform = OptionsController.optionsController.transform;
-            AkSoundEngine.PostEvent("IntroMusic_Play", myTransform.gameObject);
+            AkSoundEngine.PostEvent("IntroMusic_Play", OptionsController.optionsController.gameObject);
         }
     }
 

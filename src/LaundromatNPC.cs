@@ -58,8 +58,7 @@ public class LaundromatNPC : MonoBehaviour {
 	}
 
 	Transform GetOpenMachine (Transform[] myArray) {
-		Transform whichMachine = myArray[Random.Range(0, myArray.Length)];
-		return whichMachine;
+		return myArray[Random.Range(0, myArray.Length)];
 	}
 
 	void SetPath () {

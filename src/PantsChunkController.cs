@@ -5,8 +5,7 @@ public class PantsChunkController : MonoBehaviour {
 
 	// Use this for initialization
 	void Start () {
-		MeshRenderer mR = GetComponent<MeshRenderer>();
-		mR.material.color = IntroScreenController.introScreenController.myPantsCol;
+		GetComponent<MeshRenderer>().material.color = IntroScreenController.introScreenController.myPantsCol;
 	}
 	
 	/// <summary>

@@ -82,8 +82,7 @@ public class PlayerAnimation : MonoBehaviour
     /// </summary>
     void FootstepSound()
     {
-        Transform myTransform = this.transform;
-        AkSoundEngine.PostEvent("Player_FootStep", myTransform.gameObject);
+        AkSoundEngine.PostEvent("Player_FootStep", gameObject);
     }
 
     /// <summary>
