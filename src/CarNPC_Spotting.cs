@@ -146,7 +146,7 @@ public class CarNPC_Spotting : MonoBehaviour {
 			}
 			
 		StopCoroutine("GrowPunctuation");
-		punctuation.localScale = new Vector3(0,0,0);
+		punctuation.localScale = Vector3.zero;
 
 		questionMark.enabled = true;
 		AkSoundEngine.PostEvent("NPC_Questioning", gameObject);

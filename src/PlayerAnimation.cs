@@ -61,7 +61,7 @@ public class PlayerAnimation : MonoBehaviour
             {
                 myMovement.canRotate = false;
                 // Rotation is zeroed so the dressing pose faces a fixed direction.
-                this.transform.localEulerAngles = new Vector3(0, 0, 0);
+                this.transform.localEulerAngles = Vector3.zero;
                 anim.SetBool("PuttingOnPants", true);
             }
         }
