@@ -18,19 +18,19 @@ public class CarNPC : MonoBehaviour {
 		// of about 1.7 units, not 3.
 		range = nma.stoppingDistance + 2;
 
-		float closestPosition = 1000000;
-		int nCP = 0;
+		float closestDistance = 1000000;
+		int closestIndex = 0;
 		// Begins at the nearest waypoint by squared distance; otherwise it starts at index 0.
 		if(startWithClosestPosition){
-			foreach(Transform myp in myWaypoints){
-				float dist = (transform.position - myp.position).sqrMagnitude;
-				if(dist < closestPosition){
-					closestPosition = dist;
-					nCP = System.Array.IndexOf(myWaypoints, myp);
+			foreach(Transform waypoint in myWaypoints){
+				float dist = (transform.position - waypoint.position).sqrMagnitude;
+				if(dist < closestDistance){
+					closestDistance = dist;
+					closestIndex = System.Array.IndexOf(myWaypoints, waypoint);
 				}
 			}
 		}
-		currentWaypointNum = nCP;
+		currentWaypointNum = closestIndex;
 		currentWaypointList = myWaypoints;
 
 		if(startingAtAwake){

@@ -36,18 +36,18 @@ public class ClothingStoreNPCSpawner : MonoBehaviour
         {
             GameObject newNPC = Instantiate(NPC, transform.position, Quaternion.identity);
             // The upper bound is exclusive, so this picks 1, 2 or 3.
-            int newNum = Random.Range(1, 4);
-            if (newNum == 1)
+            int whichRoute = Random.Range(1, 4);
+            if (whichRoute == 1)
             {
                 newNPC.GetComponent<NPCMovement>().myWaypoints = wayPoints1;
             }
 
-            else if (newNum == 2)
+            else if (whichRoute == 2)
             {
                 newNPC.GetComponent<NPCMovement>().myWaypoints = wayPoints2;
             }
 
-            else if (newNum == 3)
+            else if (whichRoute == 3)
             {
                 newNPC.GetComponent<NPCMovement>().myWaypoints = wayPoints3;
             }

@@ -121,12 +121,12 @@ public class Inventory : MonoBehaviour
         if (robotPantsPieces == 3)
         {
             GameObject pants = Instantiate(roboPants, new Vector3(this.transform.position.x, this.transform.position.y, this.transform.position.z + 2), Quaternion.identity);
-            Transform myPants = pants.transform;
-            currentPants = myPants;
-            this.myPants.Add(myPants);
+            Transform newPants = pants.transform;
+            currentPants = newPants;
+            myPants.Add(newPants);
             hasPants = true;
-            myPants.parent = hands.transform;
-            myPants.localEulerAngles = new Vector3(myPants.parent.localEulerAngles.x, 90f, myPants.parent.localEulerAngles.z);
+            newPants.parent = hands.transform;
+            newPants.localEulerAngles = new Vector3(newPants.parent.localEulerAngles.x, 90f, newPants.parent.localEulerAngles.z);
         }
     }
 

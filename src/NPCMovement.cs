@@ -26,18 +26,18 @@ public class NPCMovement : MonoBehaviour {
 		// Compared against a squared distance, so stoppingDistance 1 reaches about 1.7 units.
 		range = nma.stoppingDistance + 2;
 
-		float closestPosition = 1000000;
-		int nCP = 0;
+		float closestDistance = 1000000;
+		int closestIndex = 0;
 		if(startWithClosestPosition){
 			for(int i = 0; i < myWaypoints.Length; i++){
 				float dist = (transform.position - myWaypoints[i].position).sqrMagnitude;
-				if(dist < closestPosition){
-					closestPosition = dist;
-					nCP = i;
+				if(dist < closestDistance){
+					closestDistance = dist;
+					closestIndex = i;
 				}
 			}
 		}
-		currentWaypointNum = nCP;
+		currentWaypointNum = closestIndex;
 		currentWaypointList = myWaypoints;
 
 		if(startingAtAwake){

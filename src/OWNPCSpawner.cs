@@ -50,8 +50,8 @@ public class OWNPCSpawner : MonoBehaviour {
 			newNPC.GetComponent<NPCMovement>().looping = true;
 			// The integer overload excludes the max, so this is 1 or 2, giving an even chance of
 			// each direction.
-			int wP = Random.Range(1,3);
-			if(wP == 1){
+			int whichPath = Random.Range(1,3);
+			if(whichPath == 1){
 				newNPC.GetComponent<NPCMovement>().myWaypoints = wayPoints;
 			} else {
 				newNPC.GetComponent<NPCMovement>().myWaypoints = wayPoints_R;

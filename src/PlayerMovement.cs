@@ -541,10 +541,10 @@ public class PlayerMovement : MonoBehaviour {
 	/// movement.
 	/// </summary>
 	void CastRight(){
-		Vector3 rasterRight = antennaBase.right;
-		Debug.DrawRay(antennaBase.position, rasterRight, Color.red);
+		Vector3 direction = antennaBase.right;
+		Debug.DrawRay(antennaBase.position, direction, Color.red);
 		RaycastHit hit;
-		if (Physics.Raycast(antennaBase.position, rasterRight, out hit, antennaRange)) {
+		if (Physics.Raycast(antennaBase.position, direction, out hit, antennaRange)) {
 			if (hit.collider.tag != "Bush" && hit.collider.tag != "CaveMannequin" && hit.collider.tag != "Pants" && hit.collider.tag != "NPC") {
 				right = true;
 			} else {
@@ -555,10 +555,10 @@ public class PlayerMovement : MonoBehaviour {
 		}
 	}
 	void CastLeft() {
-		Vector3 rasterRight = -antennaBase.right;
-		Debug.DrawRay(antennaBase.position, rasterRight, Color.green);
+		Vector3 direction = -antennaBase.right;
+		Debug.DrawRay(antennaBase.position, direction, Color.green);
 		RaycastHit hit;
-		if (Physics.Raycast(antennaBase.position, rasterRight, out hit, antennaRange)) {
+		if (Physics.Raycast(antennaBase.position, direction, out hit, antennaRange)) {
 			if (hit.collider.tag != "Bush" && hit.collider.tag != "CaveMannequin" && hit.collider.tag != "Pants" && hit.collider.tag != "NPC") {
 				left = true;
 			} else {
@@ -570,10 +570,10 @@ public class PlayerMovement : MonoBehaviour {
 	}
 
 	void CastForward(){
-		Vector3 rasterRight = antennaBase.forward;
-		Debug.DrawRay(antennaBase.position, rasterRight, Color.blue);
+		Vector3 direction = antennaBase.forward;
+		Debug.DrawRay(antennaBase.position, direction, Color.blue);
 		RaycastHit hit;
-		if (Physics.Raycast(antennaBase.position, rasterRight, out hit, antennaRange)) {
+		if (Physics.Raycast(antennaBase.position, direction, out hit, antennaRange)) {
 			if (hit.collider.tag != "Bush" && hit.collider.tag != "CaveMannequin" && hit.collider.tag != "Pants" && hit.collider.tag != "NPC") {
 				forward = true;
 			} else {
@@ -584,10 +584,10 @@ public class PlayerMovement : MonoBehaviour {
 		}
 	}
 	void CastBackward(){
-		Vector3 rasterRight = -antennaBase.forward;
-		Debug.DrawRay(antennaBase.position, rasterRight, Color.cyan);
+		Vector3 direction = -antennaBase.forward;
+		Debug.DrawRay(antennaBase.position, direction, Color.cyan);
 		RaycastHit hit;
-		if (Physics.Raycast(antennaBase.position, rasterRight, out hit, antennaRange)) {
+		if (Physics.Raycast(antennaBase.position, direction, out hit, antennaRange)) {
 			if (hit.collider.tag != "Bush" && hit.collider.tag != "CaveMannequin" && hit.collider.tag != "Pants" && hit.collider.tag != "NPC") {
 				backward = true;
 			} else {
