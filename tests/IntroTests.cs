@@ -161,7 +161,7 @@ public class IntroTests
         Assert.Equal(0, PlayerPrefs.GetInt("GameTutorial", 1));
     }
 
-    // Also job 18's branch: a tutorial failure goes to scene 3.
+    // A tutorial failure goes to scene 3.
     [Fact]
     public void Tutorial_FiredLoadsTown()
     {
