@@ -167,7 +167,7 @@ public class CarNPC_Spotting : MonoBehaviour {
 		// The grow time is in frames at 60 per second. For example, spotTime 1 at a squared
 		// distance of 400 gives 2 seconds, or 120 frames, so each frame adds 1/120 of the scale.
 		float growthWaitTime = (spotTime + (dist*0.0025f)) * 60;
-		StartCoroutine("GrowPunctuation", 1/(growthWaitTime));
+		StartCoroutine("GrowPunctuation", 1/growthWaitTime);
 		yield return new WaitForSeconds(0.25f);
 		if(!GetComponent<ChildSpotPlayer>()){
 			StartCoroutine("CheckPlayerStillInView");

@@ -83,7 +83,7 @@ public class GasStationAttendant : MonoBehaviour
             if (!stop1)
             {
                 stop1 = true;
-                mySpeech.mySpeech.text = ("Follow me!");
+                mySpeech.mySpeech.text = "Follow me!";
                 StartCoroutine("CheckPlayerRange");
             }
         }
@@ -143,13 +143,13 @@ public class GasStationAttendant : MonoBehaviour
                     myMove.StopCoroutine("WalkTheLine");
                     nma.isStopped = true;
                     mySpeech.mySpeech.enabled = true;
-                    mySpeech.mySpeech.text = ("Huh?");
+                    mySpeech.mySpeech.text = "Huh?";
                     yield return new WaitForSeconds(1);
                     rotating = true;
                     mySpeech.mySpeech.enabled = true;
                     if (!spottedPlayer)
                     {
-                        mySpeech.mySpeech.text = ("Hey where'd you go?");
+                        mySpeech.mySpeech.text = "Hey where'd you go?";
                     }
                     else
                     {
@@ -219,7 +219,7 @@ public class GasStationAttendant : MonoBehaviour
                 nma.isStopped = false;
                 mySpeech.mySpeech.enabled = true;
                 StopCoroutine("CheckPlayerRange");
-                mySpeech.mySpeech.text = ("Good luck!");
+                mySpeech.mySpeech.text = "Good luck!";
                 myMove.StartCoroutine("WalkTheLine");
                 myEyes.gasStationAttendant = false;
                 Destroy(this);

@@ -19,7 +19,7 @@ public class LockedDoorController : MonoBehaviour {
         {
             timer += Time.deltaTime;
             yield return null;
-            if (timer >= (maxTime))
+            if (timer >= maxTime)
             {
                 timing = false;
                 lockUI.SetActive(false);
