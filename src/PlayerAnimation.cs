@@ -78,7 +78,7 @@ public class PlayerAnimation : MonoBehaviour
     }
 
     /// <summary>
-    /// Not called within this class; likely an animation event target.
+    /// An animation event target; PlaySound calls it too.
     /// </summary>
     void FootstepSound()
     {
